@@ -53,7 +53,7 @@ public class WebPage
     // The text of each file that appears in the runtime folder's subfolder while the action runs.
     public static string[] NewFiles(string folder, Action action)
     {
-        string[] before = Directory.GetFiles(Path.Combine(Runtime, folder));
+        string[] before = Directory.CreateDirectory(Path.Combine(Runtime, folder)).GetFiles().Select(f => f.FullName).ToArray();
         action();
         return Directory.GetFiles(Path.Combine(Runtime, folder)).Except(before).Select(File.ReadAllText).ToArray();
     }
