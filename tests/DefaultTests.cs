@@ -7,9 +7,8 @@ public class DefaultTests
 {
     private readonly WebPage page = new WebPage("reports/Pages/Default.aspx");
 
-    private string Press(string button, byte[] file = null, string alias = null) =>
-        alias == null ? page.Post(file, ("DropDownListReport", "Clients.mrt"), (button, "x"))
-                      : page.Post(file, ("DropDownListReport", "Clients.mrt"), ("WebDesigner1$Alias", alias), (button, "x"));
+    private string Press(string button, byte[] file = null, string alias = "") =>
+        page.Post(file, ("DropDownListReport", "Clients.mrt"), ("WebDesigner1$Alias", alias), (button, "x"));
 
     [Fact]
     public void UploadedReportShowsInTheDesigner()
