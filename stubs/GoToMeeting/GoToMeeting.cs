@@ -42,7 +42,7 @@ public static class GoToMeeting
                     meetings[id] = meeting;
                     object conferenceCallInfo;
                     meeting.TryGetValue("conferencecallinfo", out conferenceCallInfo);
-                    answer = new[] { new { joinURL = meeting["joinURL"], maxParticipants = 26, uniqueMeetingId = id, conferenceCallInfo, meetingid = id } };
+                    answer = new[] { new { joinURL = meeting["joinURL"], maxParticipants = meeting["maxParticipants"], uniqueMeetingId = id, conferenceCallInfo, meetingid = id } };
                     context.Response.StatusCode = 201;
                 }
                 else if (path.EndsWith("/G2M/rest/meetings/" + sId) && int.TryParse(sId, out id) && meetings.ContainsKey(id))
