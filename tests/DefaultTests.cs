@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Text;
 using Xunit;
 
@@ -51,6 +52,34 @@ public class DefaultTests
         string saved = File.ReadAllText(Path.Combine(WebPage.Runtime, "C:/TALVANIAAttachments/Attachments/Report", alias + ".MRT"));
         Assert.Contains("<Report Alias=\"" + alias + "\">", saved);
         Assert.Contains("<Column Name=\"City\" />", saved);
+    }
+
+    [Fact]
+    public void SaveKeepsTheReportInTheReportFolderWhenTheAliasNamesAFolder()
+    {
+        string name = "Saved" + Guid.NewGuid().ToString("N");
+        Press("ButtonDesignNew");
+
+        Press("WebDesigner1$Save", alias: @"Finance\" + name);
+
+        Assert.True(File.Exists(Path.Combine(WebPage.Runtime, "C:/TALVANIAAttachments/Attachments/Report", name + ".MRT")));
+    }
+
+    [Fact]
+    public void SaveShowsTheErrorWhenTheReportFolderIsMissing()
+    {
+        string folder = Path.Combine(WebPage.Runtime, "C:/TALVANIAAttachments/Attachments/Report");
+        Press("ButtonDesignNew");
+        Directory.Move(folder, folder + ".away");
+        try
+        {
+            page.ExpectedStatus = HttpStatusCode.InternalServerError;
+            Assert.Contains("Could not find a part of the path", Press("WebDesigner1$Save", alias: "Lost"));
+        }
+        finally
+        {
+            Directory.Move(folder + ".away", folder);
+        }
     }
 
     [Fact]

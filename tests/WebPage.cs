@@ -21,6 +21,8 @@ public class WebPage
 
     public string Html { get; private set; }
 
+    public HttpStatusCode ExpectedStatus { get; set; } = HttpStatusCode.OK;
+
     public WebPage(string path)
     {
         this.path = path;
@@ -43,7 +45,7 @@ public class WebPage
             content.Add(part);
         }
         HttpResponseMessage response = client.PostAsync(path, content).Result;
-        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+        Assert.Equal(ExpectedStatus, response.StatusCode);
         return Html = response.Content.ReadAsStringAsync().Result;
     }
 

@@ -62,7 +62,7 @@ public partial class Default : System.Web.UI.Page
     {
         try
         {
-            string fileName = @"C:\TALVANIAAttachments\Attachments\Report\" + e.Report.ReportAlias + ".MRT";
+            string fileName = @"C:\TALVANIAAttachments\Attachments\Report\" + Path.GetFileName(e.Report.ReportAlias) + ".MRT";
             FileStream stream = new FileStream(fileName, FileMode.Create);
             byte[] buffer = e.Report.SaveToByteArray();
             stream.Write(buffer, 0, buffer.Length);
@@ -70,9 +70,11 @@ public partial class Default : System.Web.UI.Page
         }
         catch (System.IO.DirectoryNotFoundException)
         {
+            throw;
         }
         catch (Exception)
         {
+            throw;
         }
     }
 
