@@ -1,7 +1,8 @@
 // Stand-in for GoToMeeting's meetings REST API, not the real service: meetings are kept in memory and their
 // ids assigned here. POST <prefix>G2M/rest/meetings creates a meeting from its JSON body; GET, PUT and DELETE
-// <prefix>G2M/rest/meetings/{id} read, change and delete it; an unknown id answers 404.
-// Usage: mono GoToMeeting.exe http://localhost:8082/
+// <prefix>G2M/rest/meetings/{id} read, change and delete it; an unknown id answers 404. A call whose
+// Authorization header is not "OAuth oauth_token=<token>" answers 401.
+// Usage: mono GoToMeeting.exe http://localhost:8082/ <token>
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,7 +32,9 @@ public static class GoToMeeting
             context.Response.StatusCode = 404;
             try
             {
-                if (path.EndsWith("/G2M/rest/meetings") && request.HttpMethod == "POST")
+                if (request.Headers["Authorization"] != "OAuth oauth_token=" + args[1])
+                    context.Response.StatusCode = 401;
+                else if (path.EndsWith("/G2M/rest/meetings") && request.HttpMethod == "POST")
                 {
                     Dictionary<string, object> meeting = js.Deserialize<Dictionary<string, object>>(body);
                     id = ++lastId;

@@ -88,7 +88,7 @@ public partial class DefaultGTM : System.Web.UI.Page
             oHTTPRequest.ContentType = sContentType;
             oHTTPRequest.ContentLength = Encoding.UTF8.GetByteCount(sRequest);
             oHTTPRequest.Accept = "application/json";
-            oHTTPRequest.Headers.Add("Authorization", "OAuth oauth_token=YOUR_ACCESS_TOKEN");
+            oHTTPRequest.Headers.Add("Authorization", "OAuth oauth_token=" + System.Configuration.ConfigurationSettings.AppSettings["GTMAccessToken"]);
            
             if (sRequest.Length > 0)
             {
