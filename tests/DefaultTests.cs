@@ -6,6 +6,8 @@ using Xunit;
 
 public class DefaultTests
 {
+    private static readonly string ReportFolder = Path.Combine(WebPage.Runtime, "C:/TALVANIAAttachments/Attachments/Report");
+
     private readonly WebPage page = new WebPage("reports/Pages/Default.aspx");
 
     private string Press(string button, byte[] file = null, string alias = "") =>
@@ -49,7 +51,7 @@ public class DefaultTests
 
         Press("WebDesigner1$Save", alias: alias);
 
-        string saved = File.ReadAllText(Path.Combine(WebPage.Runtime, "C:/TALVANIAAttachments/Attachments/Report", alias + ".MRT"));
+        string saved = File.ReadAllText(Path.Combine(ReportFolder, alias + ".MRT"));
         Assert.Contains("<Report Alias=\"" + alias + "\">", saved);
         Assert.Contains("<Column Name=\"City\" />", saved);
     }
@@ -62,15 +64,14 @@ public class DefaultTests
 
         Press("WebDesigner1$Save", alias: @"Finance\" + name);
 
-        Assert.True(File.Exists(Path.Combine(WebPage.Runtime, "C:/TALVANIAAttachments/Attachments/Report", name + ".MRT")));
+        Assert.True(File.Exists(Path.Combine(ReportFolder, name + ".MRT")));
     }
 
     [Fact]
     public void SaveShowsTheErrorWhenTheReportFolderIsMissing()
     {
-        string folder = Path.Combine(WebPage.Runtime, "C:/TALVANIAAttachments/Attachments/Report");
         Press("ButtonDesignNew");
-        Directory.Move(folder, folder + ".away");
+        Directory.Move(ReportFolder, ReportFolder + ".away");
         try
         {
             page.ExpectedStatus = HttpStatusCode.InternalServerError;
@@ -78,7 +79,7 @@ public class DefaultTests
         }
         finally
         {
-            Directory.Move(folder + ".away", folder);
+            Directory.Move(ReportFolder + ".away", ReportFolder);
         }
     }
 
