@@ -14,12 +14,11 @@ namespace Gartanix.TALVANIA.UI.Controls
         private static void LogMessage(string psApplicationName, string psMessage, EventLogEntryType pEventType, string psSource, int piCode)
         {
             const string TALVANIA = "127.0.0.1";
-            const string HODE_NAME = "127.0.0.1";
+            const string HOST_NAME = "127.0.0.1";
 
             string lsEventLogName = psApplicationName,
                    lsEventSource, 
-                   lsHostName = TALVANIA,
-                   lsLogName;
+                   lsHostName = TALVANIA;
 
             if (psSource == null || psSource.Trim() == string.Empty)
                 lsEventSource = System.Reflection.Assembly.GetExecutingAssembly().FullName + ":" + System.Reflection.Assembly.GetCallingAssembly().FullName;
@@ -28,11 +27,11 @@ namespace Gartanix.TALVANIA.UI.Controls
 
             try
             {
-                lsLogName = EventLog.LogNameFromSourceName(lsEventSource, lsHostName);
+                EventLog.LogNameFromSourceName(lsEventSource, lsHostName);
             }
             catch
             {
-                lsHostName = System.Net.Dns.GetHostEntry(HODE_NAME).HostName;
+                lsHostName = System.Net.Dns.GetHostEntry(HOST_NAME).HostName;
             }
 
             if (EventLog.SourceExists(lsEventSource) && EventLog.LogNameFromSourceName(lsEventSource, lsHostName) != lsEventLogName)

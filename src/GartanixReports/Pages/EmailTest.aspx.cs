@@ -191,12 +191,11 @@ public partial class EmailTest : System.Web.UI.Page
     private static void LogMessage(string psApplicationName, string psMessage, System.Diagnostics.EventLogEntryType pEventType, string psSource, int piCode)
     {
         const string TALVANIA = "127.0.0.1";
-        const string HODE_NAME = "127.0.0.1";
+        const string HOST_NAME = "127.0.0.1";
 
         string lsEventLogName = psApplicationName,
                lsEventSource,
-               lsHostName = TALVANIA,
-               lsLogName;
+               lsHostName = TALVANIA;
 
         if (psSource == null || psSource.Trim() == string.Empty)
             lsEventSource = System.Reflection.Assembly.GetExecutingAssembly().FullName + ":" + System.Reflection.Assembly.GetCallingAssembly().FullName;
@@ -205,11 +204,11 @@ public partial class EmailTest : System.Web.UI.Page
 
         try
         {
-            lsLogName = System.Diagnostics.EventLog.LogNameFromSourceName(lsEventSource, lsHostName);
+            System.Diagnostics.EventLog.LogNameFromSourceName(lsEventSource, lsHostName);
         }
         catch
         {
-            lsHostName = System.Net.Dns.GetHostEntry(HODE_NAME).HostName;
+            lsHostName = System.Net.Dns.GetHostEntry(HOST_NAME).HostName;
         }
 
         if (System.Diagnostics.EventLog.SourceExists(lsEventSource) && System.Diagnostics.EventLog.LogNameFromSourceName(lsEventSource, lsHostName) != lsEventLogName)
