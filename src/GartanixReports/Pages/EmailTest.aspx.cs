@@ -70,8 +70,7 @@ public partial class EmailTest : System.Web.UI.Page
                     mailMsg.Headers.Add("Disposition-Notification-To", psTo.Replace(" ", string.Empty));
                 }
 
-                string strAttachmentPath = psAttachmentPath;
-                string[] strAttachmentList = strAttachmentPath.Split(';');
+                string[] strAttachmentList = psAttachmentPath.Split(';');
                 foreach (string strFilePath in strAttachmentList)
                 {
                     if (strFilePath.Trim() != "")
@@ -82,24 +81,24 @@ public partial class EmailTest : System.Web.UI.Page
                 }
                 if (System.Configuration.ConfigurationSettings.AppSettings[ENVIRONMENT_SETTING] == "1")
                 {
-                    string lslsEmailTo;
+                    string lsEmailTo;
                     if (System.Configuration.ConfigurationSettings.AppSettings["TestEmail"] != null)
                     {
-                        lslsEmailTo = System.Configuration.ConfigurationSettings.AppSettings["TestEmail"];
+                        lsEmailTo = System.Configuration.ConfigurationSettings.AppSettings["TestEmail"];
                     }
                     else
                     {
-                        lslsEmailTo = "Test_Email_Is_Null <testmailbox@gartanix.example>";
+                        lsEmailTo = "Test_Email_Is_Null <testmailbox@gartanix.example>";
                     }
-                    mailMsg.Body = "Email To: " + mailMsg.To.ToString() + "\n\n\n" + mailMsg.Body.ToString();
+                    mailMsg.Body = "Email To: " + mailMsg.To.ToString() + "\n\n\n" + mailMsg.Body;
                     string assignedAddress = psFrom.Replace(" ", string.Empty);
                     if (System.Configuration.ConfigurationSettings.AppSettings[INCLUDE_Gartanix_SENDER] != null && System.Configuration.ConfigurationSettings.AppSettings[INCLUDE_Gartanix_SENDER] == "1")
                     {
                         if (assignedAddress.ToLower().IndexOf("@gartanix.example") > 0)
-                            lslsEmailTo = lslsEmailTo + ", " + assignedAddress;
+                            lsEmailTo = lsEmailTo + ", " + assignedAddress;
                     }
                     mailMsg.To.Clear();
-                    mailMsg.To.Add(lslsEmailTo);
+                    mailMsg.To.Add(lsEmailTo);
                     mailMsg.CC.Clear();
                     mailMsg.Bcc.Clear();
                 }
@@ -143,8 +142,7 @@ public partial class EmailTest : System.Web.UI.Page
                 }
 
                 // Attach attachments;
-                string strAttachmentPath = psAttachmentPath;
-                string[] strAttachmentList = strAttachmentPath.Split(';');
+                string[] strAttachmentList = psAttachmentPath.Split(';');
                 foreach (string strFilePath in strAttachmentList)
                 {
                     if (strFilePath.Trim() != "")
@@ -155,23 +153,23 @@ public partial class EmailTest : System.Web.UI.Page
                 }
                 if (System.Configuration.ConfigurationSettings.AppSettings[ENVIRONMENT_SETTING] == "1")
                 {
-                    string lslsEmailTo;
+                    string lsEmailTo;
                     if (System.Configuration.ConfigurationSettings.AppSettings["TestEmail"] != null)
                     {
-                        lslsEmailTo = System.Configuration.ConfigurationSettings.AppSettings["TestEmail"];
+                        lsEmailTo = System.Configuration.ConfigurationSettings.AppSettings["TestEmail"];
                     }
                     else
                     {
-                        lslsEmailTo = "Test_Email_Is_Null <testmailbox@gartanix.example>";
+                        lsEmailTo = "Test_Email_Is_Null <testmailbox@gartanix.example>";
                     }
-                    mailMsg.Body = "Email To: " + mailMsg.To.ToString() + "\n\n\n" + mailMsg.Body.ToString();
+                    mailMsg.Body = "Email To: " + mailMsg.To + "\n\n\n" + mailMsg.Body;
                     string assignedAddress = psFrom.Replace(" ", string.Empty);
                     if (System.Configuration.ConfigurationSettings.AppSettings[INCLUDE_Gartanix_SENDER] != null && System.Configuration.ConfigurationSettings.AppSettings[INCLUDE_Gartanix_SENDER] == "1")
                     {
                         if (assignedAddress.ToLower().IndexOf("@gartanix.example") > 0)
-                            lslsEmailTo = lslsEmailTo + "; " + assignedAddress;
+                            lsEmailTo = lsEmailTo + "; " + assignedAddress;
                     }
-                    mailMsg.To = lslsEmailTo;
+                    mailMsg.To = lsEmailTo;
                     mailMsg.Cc = "";
                     mailMsg.Bcc = "";
                 }
