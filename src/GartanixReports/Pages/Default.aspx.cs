@@ -32,10 +32,9 @@ public partial class Default : System.Web.UI.Page
             {
                 WebDesigner1.Design(report);
             }
-            catch (Exception parameter)
+            catch (Exception ex)
             {
-                string lsMessage = parameter.Message;
-                report.ReportAlias = lsMessage;
+                report.ReportAlias = ex.Message;
             }
         }
     }
@@ -60,22 +59,11 @@ public partial class Default : System.Web.UI.Page
 
     protected void WebDesigner1_SaveReport(object sender, Stimulsoft.Report.Web.StiWebDesigner.StiSaveReportEventArgs e)
     {
-        try
-        {
-            string fileName = @"C:\TALVANIAAttachments\Attachments\Report\" + Path.GetFileName(e.Report.ReportAlias) + ".MRT";
-            FileStream stream = new FileStream(fileName, FileMode.Create);
-            byte[] buffer = e.Report.SaveToByteArray();
-            stream.Write(buffer, 0, buffer.Length);
-            stream.Close();
-        }
-        catch (System.IO.DirectoryNotFoundException)
-        {
-            throw;
-        }
-        catch (Exception)
-        {
-            throw;
-        }
+        string fileName = @"C:\TALVANIAAttachments\Attachments\Report\" + Path.GetFileName(e.Report.ReportAlias) + ".MRT";
+        FileStream stream = new FileStream(fileName, FileMode.Create);
+        byte[] buffer = e.Report.SaveToByteArray();
+        stream.Write(buffer, 0, buffer.Length);
+        stream.Close();
     }
 
 
