@@ -33,16 +33,16 @@ public partial class DefaultGTM : System.Web.UI.Page
         try
         {
             JavaScriptSerializer js = new JavaScriptSerializer();
-            CreateMeetingResponse[] o = js.Deserialize<CreateMeetingResponse[]>(sResponse);
+            CreateMeetingResponse[] oMeetings = js.Deserialize<CreateMeetingResponse[]>(sResponse);
 
-            if (o != null && o.Length > 0)
+            if (oMeetings != null && oMeetings.Length > 0)
             {
                 ResponseGTM.Text = ResponseGTM.Text + '\n';
-                ResponseGTM.Text = ResponseGTM.Text + o[0].joinURL + '\n';
-                ResponseGTM.Text = ResponseGTM.Text + o[0].maxParticipants + '\n';
-                ResponseGTM.Text = ResponseGTM.Text + o[0].uniqueMeetingId + '\n';
-                ResponseGTM.Text = ResponseGTM.Text + o[0].conferenceCallInfo + '\n';
-                ResponseGTM.Text = ResponseGTM.Text + o[0].meetingid + '\n';
+                ResponseGTM.Text = ResponseGTM.Text + oMeetings[0].joinURL + '\n';
+                ResponseGTM.Text = ResponseGTM.Text + oMeetings[0].maxParticipants + '\n';
+                ResponseGTM.Text = ResponseGTM.Text + oMeetings[0].uniqueMeetingId + '\n';
+                ResponseGTM.Text = ResponseGTM.Text + oMeetings[0].conferenceCallInfo + '\n';
+                ResponseGTM.Text = ResponseGTM.Text + oMeetings[0].meetingid + '\n';
             }
         }
         catch
@@ -97,8 +97,7 @@ public partial class DefaultGTM : System.Web.UI.Page
                 stOut.Close();
             }
 
-            System.Net.HttpWebResponse oHTTPResponse = null;
-            oHTTPResponse = (System.Net.HttpWebResponse)oHTTPRequest.GetResponse();
+            System.Net.HttpWebResponse oHTTPResponse = (System.Net.HttpWebResponse)oHTTPRequest.GetResponse();
 
             Stream oResponseStream = oHTTPResponse.GetResponseStream();
             StreamReader oStreamReader = new StreamReader(oResponseStream);
